@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ChallangeModeManager : MonoBehaviour
+{
+    public AIContoller _aiContollerCity;
+}
