@@ -17,10 +17,12 @@ public class CarsColors : MonoBehaviour
     public Color GetColorGroup(GameObject car) {
         paintCar = car.GetComponent<PaintCar>();
 
-        // Only paintGroup0 has a case; other groups return magenta. Throws if colorGroup0 is
-        // empty.
+        // Each paint group takes a colour of its own colour group; anything else returns magenta.
+        // Throws if that colour group is empty.
         switch (paintCar.paintGroup) {
             case PaintCar.PaintGroup.paintGroup0: return colorGroup0[UnityEngine.Random.Range(0, colorGroup0.Length)];
+            case PaintCar.PaintGroup.paintGroup1: return colorGroup1[UnityEngine.Random.Range(0, colorGroup1.Length)];
+            case PaintCar.PaintGroup.paintGroup2: return colorGroup2[UnityEngine.Random.Range(0, colorGroup2.Length)];
         }
 
         return Color.magenta;

@@ -138,12 +138,13 @@ public class PlayServices : MonoBehaviour
 
     void OnDestroy()
     {
-        // Services may be destroyed first at shutdown. The connection_result_received listener is
-        // never removed here.
+        // Services may be destroyed first at shutdown. Every listener added in StartService is
+        // removed here.
         if (!Singleton<GooglePlayConnection>.IsDestroyed)
         {
             Singleton<GooglePlayConnection>.instance.removeEventListener("player_connected", OnPlayerConnected);
             Singleton<GooglePlayConnection>.instance.removeEventListener("player_disconnected", OnPlayerDisconnected);
+            Singleton<GooglePlayConnection>.instance.removeEventListener("connection_result_received", OnConnectionResult);
         }
 
 

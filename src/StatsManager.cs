@@ -36,6 +36,7 @@ public class StatsManager : MonoBehaviour {
     public int startingIdDistance;
     public int startingOfferDistance;
     private int startingTotalDistanceAux;
+    private float metersRemainder;
 
     [HideInInspector]
     public Dictionary<Collectables.CollectableType, List<int>> collectablesCounter;
@@ -168,9 +169,11 @@ public class StatsManager : MonoBehaviour {
     public void IncrementMetersDrove(float deltaMeters)
     {
         
-        // Rounds each step on its own, so steps under half a metre add nothing; 0.4 m per frame
-        // never counts.
-        metersDrove += UnityEngine.Mathf.RoundToInt(deltaMeters);
+        // What rounding leaves over is kept for the next step, so small steps frame by frame add up.
+        metersRemainder += deltaMeters;
+        int wholeMeters = UnityEngine.Mathf.RoundToInt(metersRemainder);
+        metersRemainder -= wholeMeters;
+        metersDrove += wholeMeters;
 
     }
 
@@ -460,9 +463,9 @@ public class StatsManager : MonoBehaviour {
     public void ChekPlayedDays(DateTime currentDateTime, DateTime lastDateTime)
     {
 
-        // Only the day of the year is compared, so the same date a year later adds nothing and two
-        // calls on a new day add twice.
-        if (currentDateTime.DayOfYear != lastDateTime.DayOfYear)
+        // The dates are compared whole, so the same day a year later counts too; two calls on a new
+        // day add twice.
+        if (currentDateTime.Date != lastDateTime.Date)
         {
             ObscuredPrefs.SetInt("KEY_PLAYED_DAYS", ObscuredPrefs.GetInt("KEY_PLAYED_DAYS", 0) + 1);
         }

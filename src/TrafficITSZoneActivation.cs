@@ -34,6 +34,7 @@ public class TrafficITSZoneActivation : MonoBehaviour
         tmpGO.transform.SetParent(MySingleton<Manager>.Instance.gameLogic.currentCar);
         tmpGO.transform.localPosition = Vector3.zero;
 		tmpGO.AddComponent<TestSwitcher> ();
+        TestSwicherInstance = tmpGO;
 
         TSTrafficSpawnerInstance = Instantiate(TSTrafficSpawnerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
         TSTrafficSpawnerInstance.gameObject.SetActive(true);
