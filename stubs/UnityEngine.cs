@@ -288,8 +288,6 @@ namespace UnityEngine
 
     public struct Vector3
     {
-        public float x, y, z;
-
         public static Vector3 zero => new Vector3();
     }
 
