@@ -22,6 +22,9 @@ public class TrafficITSZoneActivation : MonoBehaviour
     // Create Traffic Spawner
     public void CreateTraffic()
     {
+        // Removes the spawner and detector of an earlier CreateTraffic, so that they do not pile up.
+        DeleteTraffic();
+
         // Removes the pool left from an earlier spawn so the new spawner does not sit next to it.
         GameObject oldPool = GameObject.Find("TrafficCarsContainer");
         if (oldPool)

@@ -78,6 +78,7 @@ public class TrafficTests : SceneTest
         new GameObject("TrafficCarsContainer");
 
         scene.zoneTraffic.CreateTraffic();
+        scene.zoneTraffic.CreateTraffic();
 
         Assert.Null(GameObject.Find("TrafficCarsContainer"));
         Transform detector = Assert.Single(currentCar.Cast<Transform>());
