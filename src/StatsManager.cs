@@ -373,33 +373,33 @@ public class StatsManager : MonoBehaviour {
         int radarCompletedChallenges = 0;
         int crashCompletedChallenges = 0;
 
-        // Keys run from suffix 1 to 4 and match the TOTAL constants; a saved time or speed above
+        // Keys run from suffix 1 to the TOTAL constant of their kind; a saved time or speed above
         // zero counts as done.
-        for (int i = 1; i <= 4; i++)
+        for (int i = 1; i <= TOTAL_TRIAL_CHALLENGES; i++)
         {
             string nameKey = TRIAL_CHALLENGE_NAMEBASE_KEY + i;
-            float time = (float)ObscuredPrefs.GetFloat(nameKey);
+            float time = ObscuredPrefs.GetFloat(nameKey);
             if (time > 0)
             {
                 trialCompletedChallenges++;
             }
         }
 
-        for (int i = 1; i <= 4; i++)
+        for (int i = 1; i <= TOTAL_RADAR_CHALLENGES; i++)
         {
             string nameKey = RADAR_CHALLENGE_NAMEBASE_KEY + i;
-            float speed = (float)ObscuredPrefs.GetFloat(nameKey);
+            float speed = ObscuredPrefs.GetFloat(nameKey);
             if (speed > 0)
             {
                 radarCompletedChallenges++;
             }
         }
 
-        for (int i = 1; i <= 4; i++)
+        for (int i = 1; i <= TOTAL_CRASH_CHALLENGES; i++)
         {
             string nameKey = CRASHABLES_CHALLENGE_NAMEBASE_KEY + i;
-            int speed = (int)ObscuredPrefs.GetInt(nameKey);
-            if (speed >= CrashableChallangeManager.CRASHABLE_MINIMUM_SCORE)
+            int score = ObscuredPrefs.GetInt(nameKey);
+            if (score >= CrashableChallangeManager.CRASHABLE_MINIMUM_SCORE)
             {
                 crashCompletedChallenges++;
             }
