@@ -190,7 +190,7 @@ public class StatsManager : MonoBehaviour {
         if (collectablesCounter.ContainsKey(collectableType))
         {
 
-            int collectableRemaining = collectablesCounter[collectableType].Count;
+            int collectablesPicked = collectablesCounter[collectableType].Count;
 
             int collectableCount = -1;
 
@@ -204,7 +204,7 @@ public class StatsManager : MonoBehaviour {
 
 
 
-            return collectableRemaining == collectableCount;
+            return collectablesPicked == collectableCount;
 
         }
         else {
