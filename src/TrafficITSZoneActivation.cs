@@ -40,7 +40,7 @@ public class TrafficITSZoneActivation : MonoBehaviour
         TestSwicherInstance = tmpGO;
 
         TSTrafficSpawnerInstance = Instantiate(TSTrafficSpawnerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        TSTrafficSpawnerInstance.gameObject.SetActive(true);
+        TSTrafficSpawnerInstance.SetActive(true);
     }
 
     public void DeleteTraffic()
